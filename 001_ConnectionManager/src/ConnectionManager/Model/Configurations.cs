@@ -1,0 +1,22 @@
+namespace ConnectionManager
+{
+    enum ConfType
+    {
+        Master,
+        Slave,
+        IPDetection,
+        Custom
+    };
+
+    enum ConfFamily
+    {
+        Master,
+        Slave
+    };
+
+    enum CommChannelConfig
+    {
+        Ethernet,
+        WiFi
+    };
+}

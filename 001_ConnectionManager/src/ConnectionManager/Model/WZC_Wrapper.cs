@@ -1,0 +1,22 @@
+namespace WZC_Wrapper
+{
+    enum WZC_Status
+    {
+        INITIAL = -1,
+        DISABLED = 0,
+        ASSOCIATING,
+        FAILED_ASSOCIATION,
+        SUCCESSFUL_ASSOCIATION,
+        CLOSE_EAPOL_SESSION,
+        AUTHENTICATING,
+        AUTHENTICATED,
+        CANCEL_AUTH,
+        FAILED_AUTH_NO_RETRY,
+        FAILED_AUTH_WILL_RETRY,
+        PREFERED_LIST_EXHAUSTED,
+        REAUTHENTICATING,
+        VISIBLE_NETWORK,
+        ASSOCIATED_REQUIRES_8021X,
+        CONFIGURED
+    };
+}

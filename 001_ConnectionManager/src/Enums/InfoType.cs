@@ -1,0 +1,9 @@
+namespace ConnectionManager
+{
+    enum InfoType
+    {
+        Error,
+        Warning,
+        Empty
+    };
+}

@@ -1,0 +1,17 @@
+using System.Drawing;
+
+namespace ExtNETCF
+{
+    public static class RectangleExtensions
+    {
+        public static Rectangle ToRectangle(this Win32.RECT rectangle)
+        {
+            return Rectangle.FromLTRB((int)rectangle.left, (int)rectangle.top, (int)rectangle.right, (int)rectangle.bottom);
+        }
+
+        public static System.Drawing.RectangleF ToRectangleF(this Win32.RECT rectangle)
+        {
+            return new System.Drawing.RectangleF(rectangle.left, rectangle.top, rectangle.right, rectangle.bottom);
+        }
+    }
+}
