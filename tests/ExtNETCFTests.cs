@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using ExtNETCF;
+using Xunit;
+
+namespace Tests
+{
+    public class ExtNETCFTests
+    {
+        [Fact]
+        public void GaugeIndicatorStandsForTheRowsInView()
+        {
+            Gauge gauge = new Gauge(new System.ComponentModel.Container());
+            gauge.Size = new Size(6, 200);
+            gauge.Max = 10;
+            gauge.Range = 4;
+            gauge.Value = 5;
+            Assert.Equal(new Rectangle(0, 100, 6, 80), gauge.IndicatorBounds);
+
+            // the last rows: the indicator stops at the bottom
+            gauge.Value = 8;
+            Assert.Equal(new Rectangle(0, 160, 6, 40), gauge.IndicatorBounds);
+
+            // every row in view, or no row at all: the whole gauge
+            gauge.Range = 20;
+            gauge.Value = 0;
+            Assert.Equal(new Rectangle(0, 0, 6, 200), gauge.IndicatorBounds);
+            gauge.Max = 0;
+            Assert.Equal(new Rectangle(0, 0, 6, 200), gauge.IndicatorBounds);
+        }
+
+        [Fact]
+        public void ExtListRowsArePaintedByTheHandlerAndScrollingIsReported()
+        {
+            using (Form form = new Form())
+            {
+                ExtList list = new ExtList();
+                list.View = View.Details;
+                list.HeaderStyle = ColumnHeaderStyle.None;
+                list.Size = new Size(200, 100);
+                list.Columns.Add("Sec", 60, HorizontalAlignment.Left);
+                list.Columns.Add("Name", 100, HorizontalAlignment.Left);
+                list.RowHeight = 25;
+                form.Controls.Add(list);
+                for (int i = 0; i < 10; i++)
+                {
+                    ListViewItem item = new ListViewItem();
+                    item.SubItems.Add("network " + i);
+                    list.Items.Add(item);
+                }
+                List<string> painted = new List<string>();
+                int subitems = 0;
+                List<int> lines = new List<int>();
+                int rowsInView = 0;
+                list.PaintItem += delegate(object sender, ListViewItem item, PaintEventArgs e)
+                {
+                    painted.Add(item.SubItems[1].Text);
+                    Assert.Equal(25, e.ClipRectangle.Height);
+                    return true;
+                };
+                list.PaintSubitem += delegate(object sender, ExtList.PaintSubItemArgs subItem, PaintEventArgsF e)
+                {
+                    subitems++;
+                    return false;
+                };
+                list.ScrollChanged += delegate(object sender, ExtNETCF.ScrollEventArgs e)
+                {
+                    rowsInView = e.NItems;
+                    lines.Add(e.Line);
+                };
+
+                form.Show();
+                Application.DoEvents();
+                Assert.Contains("network 0", painted);
+                Assert.Equal(0, subitems);
+                Assert.Equal(list.ClientSize.Height / 25, rowsInView);
+                Assert.Equal(0, lines[lines.Count - 1]);
+
+                list.EnsureVisible(9);
+                list.Refresh();
+                Application.DoEvents();
+                Assert.True(lines[lines.Count - 1] > 0);
+                Assert.Contains("network 9", painted);
+            }
+        }
+    }
+}
