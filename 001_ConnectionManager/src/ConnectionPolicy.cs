@@ -306,7 +306,7 @@ namespace ConnectionManager
                             FileLog.WriteLine("Checking " + netinfo.Ssid);
                             if (lastssid != null)
                             {
-                                if ((netinfo.Ssid.CompareTo(lastssid) == 0) && (netinfo.Rsid > Wifi_ConnectionManager.Wifi_Info.RSID.POOR))
+                                if ((netinfo.Ssid.CompareTo(lastssid) == 0) && (netinfo.Rsid > Wifi_SignalLevels.wifis_VeryLow))
                                 { 
                                     FileLog.WriteLine(string.Format("Choosed last visited {0}", netinfo.Ssid));
                                     strongerw = netinfo;

@@ -1137,7 +1137,7 @@ namespace ConnectionManager {
 			}
 			else
 			{
-				btnWifiSearch.ButtonState = BitmapButton.State.Enabled;
+				btnWifiSearch.ButtonState = BitmapButton.State.Active;
 				btnWifiSearch.Text = StringManager.Translate(Configuration.Default.ButtonCaptions.Search);
 			}
 		}

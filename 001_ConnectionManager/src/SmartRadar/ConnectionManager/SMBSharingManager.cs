@@ -56,7 +56,7 @@ namespace ConnectionManager
             key.Close();
             if (modified)
             {  
-                m_errorManager.Error = (!m_firstConfiguration) ? ConnManError.cms_NeedRebootSMB : ConnManError.cms_ChangeHostName;
+                m_errorManager.Error = (!m_firstConfiguration) ? ConnManError.cmw_RestartOnHostNameChanged : ConnManError.cmw_RestartOnFirstConfiguration;
             }
             Notify();
             m_firstConfiguration = false;

@@ -104,7 +104,7 @@ namespace ConnectionManager
 
     private void ShowConfiguration(Configuration.ChartSharingConfig chartSharingConfig)
     {
-      if (ConfigurationManager.ConfigurationFamily(chartSharingConfig) == ConfigurationFamily.Master)
+      if (ConfigurationManager.ConfigurationFamily(chartSharingConfig) == ConfFamily.Master)
       {
         radioBtnMaster.Checked = true;
       }

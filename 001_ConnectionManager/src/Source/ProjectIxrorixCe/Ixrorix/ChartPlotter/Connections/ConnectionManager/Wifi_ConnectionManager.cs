@@ -206,7 +206,7 @@ namespace ConnectionManager
                 if (ssid.CompareTo("") != 0)
                 {
                     m_currentEvent = new WZC_Event("Connected to " + ssid + " with IP:" + WifiConfiguredIP(), ssid,
-                        (int)WZC_Wrapper.WZC_Status.wzc_evt_new_ap);
+                        (int)WZC_Wrapper.WZC_Status.CONFIGURED);
                     NotifyListners(m_currentEvent);
                     // Para que muestre el mensaje en la barra de states
                     Notify();

@@ -1,0 +1,20 @@
+using System;
+using System.Windows.Forms;
+
+namespace ConnectionManager
+{
+    /// <summary>
+    /// Startup class.
+    /// </summary>
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [MTAThread]
+        static void Main()
+        {
+            Application.Run(new MainForm());
+        }
+    }
+}
