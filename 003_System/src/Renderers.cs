@@ -102,7 +102,7 @@ namespace ExtNETCF
             button.ForeColor = ForeColor;
             button.Font = Font;
 
-            Graphics grapich = button.CreateGraphics();
+            Graphics grapich = CreateGraphics();
             SizeF sf = grapich.MeasureString(button.Text, button.Font);
             button.Width = Math.Max(m_minButtonWidth, (int)sf.Width);
             button.Height = Height;
