@@ -17,7 +17,7 @@ namespace ConnectionManager
                 try
                 {
                     string file = dir + "\\" + m_imageFiles[(int)i];
-                    Image image = new Bitmap(file);
+                    Image image = new Bitmap(System.IO.File.OpenRead(file));
                     m_imageMap.Add(i, image);
                 }
                 catch (System.Exception)

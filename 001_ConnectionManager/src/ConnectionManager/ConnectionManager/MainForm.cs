@@ -156,7 +156,7 @@ namespace ConnectionManager
         private string GetApplicationImagesPath()
         {
             string applicationDir;
-            applicationDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            applicationDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             return applicationDir + "\\images";
         }
 
