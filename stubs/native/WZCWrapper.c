@@ -276,6 +276,7 @@ void DoConnect(const uint16_t *ssid16, int adhoc, int auth, int encryption, cons
         fprintf(stderr, "[WZCWrapper] DoConnect ignored: the service is disabled\n");
         return;
     }
+    disassociate();
     queue(ASSOCIATING, ssid);
     read_air();
     n = in_range(ssid);

@@ -94,6 +94,8 @@ namespace ExtNETCF
         public ExtList()
         {
             OwnerDraw = true;
+            // one selected row, as on the device
+            MultiSelect = false;
         }
 
         public int RowHeight
