@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -14,9 +15,24 @@ namespace Tests
     {
         internal static readonly string Bin = Path.GetDirectoryName(typeof(DeviceStandIn).Assembly.Location);
 
+        /// <summary>A fresh device, its Wi-Fi adapter on and associated with no network.</summary>
         internal static void Reset()
         {
             Run("sh", Path.Combine(Bin, "..", "stubs", "device", "reset"));
+            // Mono keeps the registry keys it read in memory: a new program reads them anew
+            System.Type keys = typeof(object).Assembly.GetType("Microsoft.Win32.KeyHandler");
+            foreach (string cache in new[] { "key_to_handler", "dir_to_handler" })
+            {
+                ((System.Collections.Hashtable)keys.GetField(cache, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+            }
+            if (!ConnectionManager.WZC.IsEnabled())
+            {
+                ConnectionManager.WZC.DoEnableDisableWzcSvc(true);
+                ConnectionManager.WZC.RefreshNetworks();
+            }
+            ConnectionManager.WZC.DisconnectAll();
+            ConnectionManager.WZC.BeginReadEvents();
+            ConnectionManager.WZC.EndReadEvents();
         }
 
         /// <summary>Runs a program of bin/ to its end and returns its exit code.</summary>
