@@ -14,6 +14,8 @@ namespace Tests
     class RunningProgram : IDisposable
     {
         internal readonly List<string> Messages = new List<string>();
+        /// <summary>Called while a message box is up, before OK is pressed.</summary>
+        internal Action WhileMessageShown = delegate { };
         internal readonly MainForm Form;
         private System.Windows.Forms.Timer m_boxes = new System.Windows.Forms.Timer();
 
@@ -32,6 +34,19 @@ namespace Tests
             get { return (WifiCtrl)Find(Form, "pageWiFi"); }
         }
 
+        /// <summary>The open window of that type, if any.</summary>
+        internal static T Window<T>() where T : Form
+        {
+            foreach (Form form in Application.OpenForms)
+            {
+                if (form is T)
+                {
+                    return (T)form;
+                }
+            }
+            return null;
+        }
+
         private void AnswerMessageBoxes()
         {
             Form[] forms = new Form[Application.OpenForms.Count];
@@ -47,6 +62,7 @@ namespace Tests
                             Messages.Add(ctrl.Text);
                         }
                     }
+                    WhileMessageShown();
                     form.DialogResult = DialogResult.OK;
                 }
             }

@@ -172,7 +172,9 @@ namespace Tests
             known.SetValue("Encryption", 2, RegistryValueKind.DWord);
             known.SetValue("InfrsMode", 1, RegistryValueKind.DWord);
             known.Close();
-            Registry.LocalMachine.CreateSubKey(ConnectionInfo).SetValue("LastVisited", "yachtclub");
+            RegistryKey info = Registry.LocalMachine.CreateSubKey(ConnectionInfo);
+            info.SetValue("LastVisited", "yachtclub");
+            info.Close();
 
             using (RunningProgram program = new RunningProgram())
             {
