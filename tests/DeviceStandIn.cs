@@ -41,6 +41,23 @@ namespace Tests
             return Run("mono", Path.Combine(Bin, exe));
         }
 
+        /// <summary>Starts a program of bin/; true when it ends within the time. log: what it wrote on stderr.</summary>
+        internal static bool Start(string exe, int milliseconds, out string log)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, exe) + "\"") { UseShellExecute = false, RedirectStandardError = true };
+            using (Process p = Process.Start(info))
+            {
+                System.Threading.Tasks.Task<string> stderr = p.StandardError.ReadToEndAsync();
+                bool ended = p.WaitForExit(milliseconds);
+                if (!ended)
+                {
+                    p.Kill();
+                }
+                log = stderr.Result;
+                return ended;
+            }
+        }
+
         private static int Run(string file, string arguments)
         {
             using (Process p = Process.Start(new ProcessStartInfo(file, "\"" + arguments + "\"") { UseShellExecute = false }))

@@ -123,7 +123,16 @@ namespace Tests
         /// </summary>
         public void Dispose()
         {
-            object core = typeof(MainForm).GetField("m_core", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
+            End(typeof(MainForm).GetField("m_core", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form));
+            Application.RemoveMessageFilter((IMessageFilter)typeof(MainForm).GetField("m_rotorKnob", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form));
+            Form.Close();
+            Form.Dispose();
+            m_boxes.Dispose();
+        }
+
+        /// <summary>Stops the timers of the models of a program's Core.</summary>
+        internal static void End(object core)
+        {
             foreach (FieldInfo model in core.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
             {
                 object value = model.GetValue(core);
@@ -136,10 +145,6 @@ namespace Tests
                     }
                 }
             }
-            Application.RemoveMessageFilter((IMessageFilter)typeof(MainForm).GetField("m_rotorKnob", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form));
-            Form.Close();
-            Form.Dispose();
-            m_boxes.Dispose();
         }
     }
 }
