@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
 using ExtNETCF;
@@ -82,6 +84,38 @@ namespace Tests
                 Application.DoEvents();
                 Assert.True(lines[lines.Count - 1] > 0);
                 Assert.Contains("network 9", painted);
+            }
+        }
+
+        [Fact]
+        public void MousePlugDetectorHidesTheCursorWithoutAMouseAndShowsItWhenOneIsPlugged()
+        {
+            DeviceStandIn.Reset();
+            List<string> log = new List<string>();
+            ProcessStartInfo info = new ProcessStartInfo("mono", Path.Combine(DeviceStandIn.Bin, "ExtNETCF.Example.exe")) { UseShellExecute = false, RedirectStandardError = true };
+            using (Process example = Process.Start(info))
+            {
+                example.ErrorDataReceived += delegate(object sender, DataReceivedEventArgs e) { lock (log) { log.Add(e.Data); } };
+                example.BeginErrorReadLine();
+                System.Func<string, bool> notified = delegate(string state)
+                {
+                    lock (log)
+                    {
+                        int i = log.IndexOf("[DevMan] " + state);
+                        return i >= 0 && log.IndexOf("[DevMan] notified", i) > i;
+                    }
+                };
+                try
+                {
+                    Assert.True(RunningProgram.Until(() => notified("no mouse")));
+                    File.WriteAllText("/StandIn/mouse", "");
+                    Assert.True(RunningProgram.Until(() => notified("mouse plugged")));
+                }
+                finally
+                {
+                    File.Delete("/StandIn/mouse");
+                    example.Kill();
+                }
             }
         }
     }
