@@ -257,7 +257,7 @@ namespace ConnectionManager
             // 
             this.servicesCtrl.Location = new System.Drawing.Point(331, 282);
             this.servicesCtrl.Name = "servicesCtrl";
-            this.servicesCtrl.Size = new System.Drawing.Size(150, 150);
+            this.servicesCtrl.Size = new System.Drawing.Size(750, 425);
             this.servicesCtrl.TabIndex = 14;
             // 
             // dataSharingCtrl
@@ -273,7 +273,7 @@ namespace ConnectionManager
                 | System.Windows.Forms.AnchorStyles.Right);
             this.pageWiFi.Location = new System.Drawing.Point(494, 159);
             this.pageWiFi.Name = "pageWiFi";
-            this.pageWiFi.Size = new System.Drawing.Size(265, 172);
+            this.pageWiFi.Size = new System.Drawing.Size(750, 480);
             this.pageWiFi.TabIndex = 12;
             // 
             // bluetoothCtrl
