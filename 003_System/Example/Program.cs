@@ -57,8 +57,7 @@ namespace ExtNETCF.Example
             Panel levelPage = new Panel();
             m_level.SetBounds(10, 20, 300, 30);
             m_level.Max = 5;
-            m_level.Value = 3;
-            m_level.Text = "Level 3 of 5";
+            SetLevel(3);
             m_level.ImageLow = Blank(10, 10, Color.OrangeRed);
             m_level.ImageHigh = Blank(10, 10, Color.SeaGreen);
             PictureControl picture = new PictureControl();
@@ -105,14 +104,18 @@ namespace ExtNETCF.Example
 
         private void Lower_Click(object sender, EventArgs e)
         {
-            m_level.Value = m_level.Value - 1;
-            m_level.Text = "Level " + m_level.Value + " of 5";
+            SetLevel(m_level.Value - 1);
         }
 
         private void Higher_Click(object sender, EventArgs e)
         {
-            m_level.Value = m_level.Value + 1;
-            m_level.Text = "Level " + m_level.Value + " of 5";
+            SetLevel(m_level.Value + 1);
+        }
+
+        private void SetLevel(int level)
+        {
+            m_level.Value = level;
+            m_level.Text = "Level " + m_level.Value + " of " + m_level.Max;
         }
 
         private void Close_Click(object sender, EventArgs e)
