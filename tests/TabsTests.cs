@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Windows.Forms;
 using ConnectionManager;
 using Microsoft.Win32;
@@ -48,6 +49,13 @@ namespace Tests
                     Text(ethernet, wrong[0], good);
                 }
                 Assert.Equal("10.100.1.1", Registry.LocalMachine.OpenSubKey(Tcpip).GetValue("IpAddress"));
+
+                // a port past 65535
+                Configuration.ChartSharingConfig chartSharing = ((ServicesCtrl)ethernet).GetChartSharingConfig();
+                chartSharing.m_port = "65536";
+                ServicesController controller = (ServicesController)typeof(ServicesCtrl).GetField("m_servicesController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ethernet);
+                Assert.False(controller.Validate(chartSharing));
+                Assert.Equal(StringManager.Translate("cme_InvalidPort"), program.Messages[program.Messages.Count - 1]);
 
                 Text(ethernet, "textLocal", "10.100.1.7");
                 Text(ethernet, "textMask", "255.255.0.0");

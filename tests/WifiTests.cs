@@ -94,7 +94,9 @@ namespace Tests
 
                 Assert.True(RunningProgram.Until(() => Status(program) == "Connected"));
                 Assert.Contains("10.100.4.20", StatusInfo(program));
-                Assert.Equal("seabreeze99", Registry.LocalMachine.OpenSubKey(ConnectionInfo + @"\yachtclub").GetValue("Pwd"));
+                // the key is stored encrypted, and read back
+                Assert.DoesNotContain("seabreeze99", (string)Registry.LocalMachine.OpenSubKey(ConnectionInfo + @"\yachtclub").GetValue("Pwd"));
+                Assert.Equal("seabreeze99", new PasswordManager().GetAuthInfo("yachtclub").pwd);
                 Assert.Equal("yachtclub", Registry.LocalMachine.OpenSubKey(ConnectionInfo).GetValue("LastVisited"));
             }
         }
@@ -111,8 +113,14 @@ namespace Tests
                 Assert.Contains("FAILED_AUTH_NO_RETRY", StatusInfo(program));
                 Assert.Null(Registry.LocalMachine.OpenSubKey(ConnectionInfo + @"\marina-wep"));
 
-                Connect(program, "marina-wep", "12345");
+                // WEP key index 4
+                Select(program, "marina-wep");
+                RunningProgram.Click(program.Wifi.ButtonStrip, "CONNECT");
+                program.Wifi.WiFiConfig_CbKeyIndex.SelectedValue = 4;
+                program.Wifi.WiFiConfig_TbKey.Text = "12345";
+                RunningProgram.Click(program.Wifi.ButtonStrip, "CONNECT");
                 Assert.True(RunningProgram.Until(() => Status(program) == "Connected"));
+                Assert.Equal("4/12345", new PasswordManager().GetAuthInfo("marina-wep").pwd);
             }
         }
 

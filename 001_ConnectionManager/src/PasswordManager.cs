@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
 using Microsoft.Win32;
 using System.Windows.Forms;
 
@@ -211,12 +213,20 @@ namespace ConnectionManager
         }
         string Crypt(string pwd)
         {
-            return pwd;
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(pwd), null, DataProtectionScope.CurrentUser));
         }
 
         string Decrypt(string passwd)
         {
-            return passwd;
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(passwd), null, DataProtectionScope.CurrentUser));
+            }
+            catch (System.Exception)
+            {
+                // a password stored before it was encrypted
+                return passwd;
+            }
         }
 
     }

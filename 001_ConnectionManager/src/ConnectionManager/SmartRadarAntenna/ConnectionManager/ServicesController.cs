@@ -44,6 +44,11 @@ namespace ConnectionManager
                 GetErrorManager().Error = message;
                 foo = false;
             }
+            catch (System.OverflowException)
+            {
+                GetErrorManager().Error = message;
+                foo = false;
+            }
             return foo;
         }
         internal void ConfigureChartSharing(ConfType ct)

@@ -230,6 +230,7 @@ namespace ConnectionManager
             {
                 m_eventListners.Remove(listner);
             }
+            m_toBeRemoved.Clear();
         }
 
         private void StatusUpdateTick(object sender, EventArgs e)
