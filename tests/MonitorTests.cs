@@ -49,6 +49,7 @@ namespace Tests
                 string log;
                 Assert.True(DeviceStandIn.Start("ConnectionMonitor.exe", 10000, out log));
                 Assert.DoesNotContain("DoConnect", log);
+                Assert.DoesNotContain("RefreshNetworks", log);
             }
         }
     }

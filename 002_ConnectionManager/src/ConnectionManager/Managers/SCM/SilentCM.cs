@@ -56,6 +56,7 @@ namespace ConnectionMonitor {
                 PasswordManager pm = new PasswordManager();
                 if( pm.LastStoredAuthInfo != m_core.ConnectionManager.AdHocDefaultInfo.Ssid ) {
                     Close();
+                    return;
                 }
 
                 FileLog.WriteLine( "Attaching to models ..." );
