@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using ExtNETCF;
 using Xunit;
@@ -84,6 +85,53 @@ namespace Tests
                 Application.DoEvents();
                 Assert.True(lines[lines.Count - 1] > 0);
                 Assert.Contains("network 9", painted);
+            }
+        }
+
+        [Fact]
+        public void ExtListWithoutHandlersPaintsTheSelectedRowHighlighted()
+        {
+            ExtList list = new ExtList();
+            list.View = View.Details;
+            list.Columns.Add("Name", 100, HorizontalAlignment.Left);
+            list.BackColor = Color.Black;
+            list.Items.Add("row 0");
+            list.Items.Add("row 1");
+            list.Items[1].Selected = true;
+            Bitmap rows = new Bitmap(100, 40);
+            using (Graphics g = Graphics.FromImage(rows))
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    DrawListViewSubItemEventArgs e = new DrawListViewSubItemEventArgs(g, new Rectangle(0, i * 20, 100, 20), list.Items[i], list.Items[i].SubItems[0], i, 0, list.Columns[0], 0);
+                    typeof(ExtList).GetMethod("OnDrawSubItem", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { e });
+                }
+            }
+            Assert.Equal(Color.Black.ToArgb(), rows.GetPixel(95, 10).ToArgb());
+            Assert.Equal(SystemColors.Highlight.ToArgb(), rows.GetPixel(95, 30).ToArgb());
+        }
+
+        [Fact]
+        public void ButtonsAndLevelBarsPaintTheirWholeAreaAfterAResize()
+        {
+            Bitmap green = new Bitmap(10, 10);
+            using (Graphics g = Graphics.FromImage(green))
+            {
+                g.Clear(Color.Lime);
+            }
+            BitmapButton button = new BitmapButton();
+            button.ImageNormal = green;
+            LevelBar level = new LevelBar();
+            level.ImageHigh = green;
+            level.Value = level.Max;
+            foreach (Control control in new Control[] { button, level })
+            {
+                Bitmap painted = new Bitmap(200, 30);
+                control.Size = new Size(100, 30);
+                control.DrawToBitmap(painted, new Rectangle(0, 0, 200, 30));
+                control.Size = new Size(200, 30);
+                control.DrawToBitmap(painted, new Rectangle(0, 0, 200, 30));
+                Assert.Equal(Color.Lime.ToArgb(), painted.GetPixel(150, 15).ToArgb());
             }
         }
 

@@ -160,27 +160,28 @@ namespace ExtNETCF
             PaintSubItemArgs args = new PaintSubItemArgs(e.Item);
             if (PaintSubitem == null || !PaintSubitem(this, args, new PaintEventArgsF(e.Graphics, e.Bounds)))
             {
-                DrawDefault(e.Graphics, e.Bounds, e.SubItem.Text);
+                DrawDefault(e.Graphics, e.Bounds, e.SubItem.Text, e.Item.Selected);
             }
         }
 
-        private void DrawDefault(Graphics g, Rectangle bounds, string text)
+        private void DrawDefault(Graphics g, Rectangle bounds, string text, bool selected)
         {
+            Color back = selected ? SystemColors.Highlight : BackColor;
             if (m_gradient)
             {
-                using (LinearGradientBrush brush = new LinearGradientBrush(bounds, ControlPaint.Light(BackColor), BackColor, LinearGradientMode.Vertical))
+                using (LinearGradientBrush brush = new LinearGradientBrush(bounds, ControlPaint.Light(back), back, LinearGradientMode.Vertical))
                 {
                     g.FillRectangle(brush, bounds);
                 }
             }
             else
             {
-                using (SolidBrush brush = new SolidBrush(BackColor))
+                using (SolidBrush brush = new SolidBrush(back))
                 {
                     g.FillRectangle(brush, bounds);
                 }
             }
-            TextRenderer.DrawText(g, text, Font, bounds, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+            TextRenderer.DrawText(g, text, Font, bounds, selected ? SystemColors.HighlightText : ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
         }
 
         // Raises ScrollChanged when the rows in view are not the ones last reported.

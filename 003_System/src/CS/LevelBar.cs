@@ -38,7 +38,7 @@ namespace ExtNETCF
 			float _progress = (float) (m_value-m_min) / (float) (m_max-m_min);
 			Rectangle _rect = this.ClientRectangle;
 
-			if (m_bmpOffscreen == null) 
+			if (m_bmpOffscreen == null || m_bmpOffscreen.Size != this.ClientSize) 
 			{
 				m_bmpOffscreen = new Bitmap(this.ClientSize.Width, this.ClientSize.Height);
 			}

@@ -250,7 +250,7 @@ namespace ExtNETCF
         {
             private IntPtr hdc;
             public bool fErase;
-            public Rectangle rcPaint;
+            public RECT rcPaint;
             public bool fRestore;
             public bool fIncUpdate;
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]

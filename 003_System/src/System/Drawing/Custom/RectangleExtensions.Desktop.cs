@@ -11,7 +11,7 @@ namespace ExtNETCF
 
         public static System.Drawing.RectangleF ToRectangleF(this Win32.RECT rectangle)
         {
-            return new System.Drawing.RectangleF(rectangle.left, rectangle.top, rectangle.right, rectangle.bottom);
+            return System.Drawing.RectangleF.FromLTRB(rectangle.left, rectangle.top, rectangle.right, rectangle.bottom);
         }
     }
 }

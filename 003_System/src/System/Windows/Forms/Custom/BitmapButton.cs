@@ -75,7 +75,7 @@ namespace ExtNETCF
         
         protected override void OnPaintBackground(PaintEventArgs e)
         {
-            if (m_bmpOffscreen == null)
+            if (m_bmpOffscreen == null || m_bmpOffscreen.Size != this.ClientSize)
             {
                 m_bmpOffscreen = new Bitmap(this.ClientSize.Width, this.ClientSize.Height);
             }
