@@ -37,10 +37,11 @@ namespace Tests
             return RunningProgram.Find(program.Wifi, "lblStatusInfo").Text;
         }
 
-        static void Connect(RunningProgram program, string ssid, string key)
+        static void Connect(RunningProgram program, string ssid, string key, int keyIndex = 1)
         {
             Select(program, ssid);
             RunningProgram.Click(program.Wifi.ButtonStrip, "CONNECT");
+            program.Wifi.WiFiConfig_CbKeyIndex.SelectedValue = keyIndex;
             program.Wifi.WiFiConfig_TbKey.Text = key;
             RunningProgram.Click(program.Wifi.ButtonStrip, "CONNECT");
         }
@@ -114,11 +115,7 @@ namespace Tests
                 Assert.Null(Registry.LocalMachine.OpenSubKey(ConnectionInfo + @"\marina-wep"));
 
                 // WEP key index 4
-                Select(program, "marina-wep");
-                RunningProgram.Click(program.Wifi.ButtonStrip, "CONNECT");
-                program.Wifi.WiFiConfig_CbKeyIndex.SelectedValue = 4;
-                program.Wifi.WiFiConfig_TbKey.Text = "12345";
-                RunningProgram.Click(program.Wifi.ButtonStrip, "CONNECT");
+                Connect(program, "marina-wep", "12345", 4);
                 Assert.True(RunningProgram.Until(() => Status(program) == "Connected"));
                 Assert.Equal("4/12345", new PasswordManager().GetAuthInfo("marina-wep").pwd);
             }
