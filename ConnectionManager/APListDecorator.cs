@@ -37,13 +37,13 @@ namespace ConnectionManager
             Control lv = sender as Control;
             if (lv != null)
             {
-                m_listView.Columns[1].Width = lv.Width - IconColumnSize - ListViewBorder;
+                m_listView.Columns[SsidColumn].Width = lv.Width - IconColumnSize - ListViewBorder;
                 m_listView.Height = lv.Height+20;
                 m_listView.Width = lv.Width+20;                
             }
             else
             {
-                m_listView.Columns[1].Width = m_listView.Width - IconColumnSize - ListViewBorder;
+                m_listView.Columns[SsidColumn].Width = m_listView.Width - IconColumnSize - ListViewBorder;
             }
         }
 
@@ -72,13 +72,13 @@ namespace ConnectionManager
             Image Img;
             switch (autMode)
             {
-                case 0:
-                    if (1 == encMode)
+                case (int)Wifi_AutenthicationModes.wifiama_OPEN:
+                    if ((int)Wifi_EncryptionType.wifiet_WEP == encMode)
                         Img = SkinManager.GetImage(SkinManager.Type.SecureLock);
                     else
                         Img = SkinManager.GetImage(SkinManager.Type.SecureUnlock);
                     break;
-                case -1:
+                case WZC_Wrapper.WZCPublic.AuthModeUnknown:
                     Img = null;
                     break;
                 default:
@@ -148,11 +148,11 @@ namespace ConnectionManager
             int left;
             left = e.ClipRectangle.Left + m_listView.Columns[0].Width + ListViewBorder;
             
-            string stringToPrint = Item.SubItems[1].Text;
+            string stringToPrint = Item.SubItems[SsidColumn].Text;
             SizeF textSize = e.Graphics.MeasureString(stringToPrint, m_listView.Font);
             int top = e.ClipRectangle.Top + (int)((e.ClipRectangle.Height - textSize.Height) / 2);
             
-            e.Graphics.DrawString(Item.SubItems[1].Text,
+            e.Graphics.DrawString(Item.SubItems[SsidColumn].Text,
                 m_listView.Font,
                 new System.Drawing.SolidBrush(m_listView.ForeColor),
                 left, top);

@@ -41,7 +41,7 @@ namespace ConnectionManager
         private Wifi_ConnectionManager m_cm;
         private PasswordManager m_pman;
 
-        private int m_currentNetworkIndex = -100;
+        private int m_currentNetworkIndex = Wifi_ConnectionManager.INVALID_NETWORK;
 
 
         private ConnectionStatus m_connStatus;
@@ -81,7 +81,7 @@ namespace ConnectionManager
 
             m_monitorConnectionTimer = new System.Windows.Forms.Timer();
             m_monitorConnectionTimer.Enabled = false;
-            m_monitorConnectionTimer.Interval = 15000;            
+            m_monitorConnectionTimer.Interval = Configuration.Default.ConnectionMonitorTimer;            
             m_monitorConnectionTimer.Tick += new EventHandler(MonitorConnectionTimer_Tick);
 
             
@@ -173,7 +173,7 @@ namespace ConnectionManager
             this.m_monitorConnectionTimer.Enabled = false;
             this.m_currentNetworkIndex = this.m_cm.GetNetworkId(ssid);
             FileLog.WriteLine(string.Format("Connecting... Connect(string {0})", ssid));
-            if (m_currentNetworkIndex != -100)
+            if (m_currentNetworkIndex != Wifi_ConnectionManager.INVALID_NETWORK)
             {
                 PasswordManager.AuthInfo ai = this.m_pman.GetAuthInfo(ssid);
                 if (ai != null)
@@ -182,10 +182,10 @@ namespace ConnectionManager
                     this.Connect(ssid, ai.adhoc, ai.authentication, ai.encryption, ai.pwd);
                     return true;
                 }
-                else if (m_currentNetworkIndex == -1)
+                else if (m_currentNetworkIndex == Wifi_ConnectionManager.ADHOCDEFAULT_NETWORK)
                 {
                     this.m_connStatus = ConnectionStatus.Connecting;
-                    this.Connect(ssid,  m_cm.AdHocDefaultInfo.InfrastructureMode == 0, this.m_cm.Authentication, this.m_cm.Encryption, "");
+                    this.Connect(ssid,  m_cm.AdHocDefaultInfo.InfrastructureMode == (int)Wifi_InfrastructureModes.wifiim_ADHOC, this.m_cm.Authentication, this.m_cm.Encryption, "");
                     this.Store();
                     return true;
                 }
@@ -378,7 +378,7 @@ namespace ConnectionManager
 
         private void ReconnProcTimer_Tick(object sender, EventArgs e)
         {
-            m_reconnProcTimer.Interval = 4000;
+            m_reconnProcTimer.Interval = Configuration.Default.AutoReconnectTimer;
             m_reconnProcTimer.Enabled = false;
             this.AutomaticConnection();
         }
@@ -427,8 +427,8 @@ namespace ConnectionManager
                     this.Notify();
                     break;
                 case WZC_Wrapper.WZC_Status.SUCCESSFUL_ASSOCIATION:
-                    if ((this.m_currentAuthInfo.authentication == 0
-                        || this.m_currentAuthInfo.authentication == 1)
+                    if ((this.m_currentAuthInfo.authentication == (int)Wifi_AutenthicationModes.wifiama_OPEN
+                        || this.m_currentAuthInfo.authentication == (int)Wifi_AutenthicationModes.wifiama_SHARED)
                         )
                         m_retryTimer.Enabled = true;
                     break;

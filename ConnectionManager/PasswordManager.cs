@@ -170,9 +170,9 @@ namespace ConnectionManager
 
             if (ssid != null)
             {
-                wep = (encryption != 0 && pwd != null && pwd.CompareTo("") != 0);
-                open = (authentication == 0 || authentication == 1) && encryption == 0;
-                r8021x = (authentication == 3 || authentication == 6);
+                wep = (encryption != (int)Wifi_EncryptionType.wifiet_NONE && pwd != null && pwd.CompareTo("") != 0);
+                open = (authentication == (int)Wifi_AutenthicationModes.wifiama_OPEN || authentication == (int)Wifi_AutenthicationModes.wifiama_SHARED) && encryption == (int)Wifi_EncryptionType.wifiet_NONE;
+                r8021x = (authentication == (int)Wifi_AutenthicationModes.wifiama_WPA || authentication == (int)Wifi_AutenthicationModes.wifiama_WPA2);
             }
             return (wep || open || r8021x);
         }

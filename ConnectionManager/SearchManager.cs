@@ -23,7 +23,7 @@ namespace ConnectionManager
         {
             m_cm = cm;
             m_cm.Register(this);
-            m_searchTimer.Interval = 30000;
+            m_searchTimer.Interval = Configuration.Default.SearchTimer;
             m_searchTimer.Enabled = true;
             m_retryCountDown = RetryTimes;
             m_searchTimer.Tick += new EventHandler(SearchTimer_Tick);
@@ -42,7 +42,7 @@ namespace ConnectionManager
                     {
                         m_searchStatus = SearchStatus.Idle;
                         m_retryCountDown = RetryTimes;
-                        m_searchTimer.Interval = 30000;
+                        m_searchTimer.Interval = Configuration.Default.SearchTimer;
                     }
                     else
                     {

@@ -28,7 +28,7 @@ namespace ConnectionManager {
         public VectorChartSharingCtrl() {
             InitializeComponent();
 
-            WndProcHooker.HookWndProc(this, WM_Close, 0x0201);
+            WndProcHooker.HookWndProc(this, WM_Close, Win32.WM_LBUTTONDOWN);
 
             btnClose.ImageActive = SkinManager.GetImage(SkinManager.Type.Close);
             btnClose.ImageNormal = btnClose.ImageActive;

@@ -288,7 +288,7 @@ namespace ConnectionManager
         
         public int GetAuthMode()
         {
-            int authMode = -1;
+            int authMode = WZC_Wrapper.WZCPublic.AuthModeUnknown;
 
             ComboBoxItem o = (ComboBoxItem)AuthMode.SelectedItem;
             if (o != null)
@@ -301,7 +301,7 @@ namespace ConnectionManager
 
         public int GetEncryptionType()
         {
-            int e = -1;
+            int e = WZC_Wrapper.WZCPublic.EncryptionUnknown;
 
             ComboBoxItem o = (ComboBoxItem)Encryption.SelectedItem;
             if (o != null)

@@ -664,9 +664,9 @@ namespace ConnectionManager {
 				Status.ForeColor = Color.Gold;
 				Status.Text = StringManager.Translate(ConnectionPolicy.ConnectionStatus.Connecting.ToString());
 				int id = WiFiMain_Lv.SelectedIndices[0];
-				if ( !m_connPolicy.StartConnect(WiFiMain_Lv.Items[id].SubItems[1].Text) )
+				if ( !m_connPolicy.StartConnect(WiFiMain_Lv.Items[id].SubItems[m_ssidColID].Text) )
 				{
-					ShowConnectionPanel(WiFiMain_Lv.Items[id].SubItems[1].Text) ;
+					ShowConnectionPanel(WiFiMain_Lv.Items[id].SubItems[m_ssidColID].Text) ;
 				}
 			}
 		}
@@ -733,14 +733,14 @@ namespace ConnectionManager {
 			{
 				idx = WiFiMain_Lv.SelectedIndices[0];
 
-				string ssid = WiFiMain_Lv.Items[idx].SubItems[1].Text;
+				string ssid = WiFiMain_Lv.Items[idx].SubItems[m_ssidColID].Text;
 				if(m_wiFiConnMngr.GetNetworkId(ssid) == m_wiFiConnMngr.AdHocDefaultInfo.Index)
 				{
 					ConnectDirectly();
 				}
 				else
 				{
-					ShowConnectionPanel(WiFiMain_Lv.Items[idx].SubItems[1].Text);
+					ShowConnectionPanel(WiFiMain_Lv.Items[idx].SubItems[m_ssidColID].Text);
 				}
 			}
 		}
@@ -750,7 +750,7 @@ namespace ConnectionManager {
 			if (WiFiMain_Lv.SelectedIndices.Count > 0)
 			{
 				int idx = WiFiMain_Lv.SelectedIndices[0];
-				m_wiFiConnMngr.SelectedNetworkSSID = WiFiMain_Lv.Items[idx].SubItems[1].Text;
+				m_wiFiConnMngr.SelectedNetworkSSID = WiFiMain_Lv.Items[idx].SubItems[m_ssidColID].Text;
 			}
 			else
 			{
@@ -1080,7 +1080,7 @@ namespace ConnectionManager {
 			{
 				for (int i = 0; i < list.Length; i++)
 				{
-					if (list[i].CompareTo(lvic[i].SubItems[1].Text) != 0)
+					if (list[i].CompareTo(lvic[i].SubItems[m_ssidColID].Text) != 0)
 					{
 						ret = true;
 						break;
@@ -1145,7 +1145,7 @@ namespace ConnectionManager {
 		{
 			foreach (ListViewItem item in WiFiMain_Lv.Items)
 			{
-				if (item.SubItems[1].Text == text)
+				if (item.SubItems[m_ssidColID].Text == text)
 				{
 					return item.Index;
 				}

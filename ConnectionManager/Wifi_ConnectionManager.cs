@@ -147,7 +147,7 @@ namespace ConnectionManager
             DeviceManager.GetPlatformInfo(out pf, iSize);
             nameDeviceID += "-" + pf.GetDeviceID();
 
-            m_adHocDefaultInfo = new Wifi_Info(nameDeviceID, Wifi_SignalLevels.wifis_Excellent, 0, 0, 0, ADHOCDEFAULT_NETWORK);
+            m_adHocDefaultInfo = new Wifi_Info(nameDeviceID, Wifi_SignalLevels.wifis_Excellent, (int)Wifi_AutenthicationModes.wifiama_OPEN, (int)Wifi_EncryptionType.wifiet_NONE, (int)Wifi_InfrastructureModes.wifiim_ADHOC, ADHOCDEFAULT_NETWORK);
             initialize();
         }
 
