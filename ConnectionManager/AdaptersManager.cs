@@ -128,7 +128,7 @@ namespace ConnectionManager {
                                                  ConnectionManager.IO.FileAccess.All,
                                                  ConnectionManager.IO.FileShare.None,
                                                  ConnectionManager.IO.FileCreateDisposition.OpenExisting,
-                                                 (int)( NDISUIOPInvokes.FILE_FLAG_OVERLAPPED | NDISUIOPInvokes.FILE_ATTRIBUTE_NORMAL ) );
+                                                 NDISUIOPInvokes.FILE_FLAG_OVERLAPPED | NDISUIOPInvokes.FILE_ATTRIBUTE_NORMAL );
 
             uint dwBytesReturned = 0;
             byte[] devNameBytes = new byte[ ( m_selectedName.Length + 1 ) * 2 ];

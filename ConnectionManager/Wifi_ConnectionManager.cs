@@ -292,13 +292,12 @@ namespace ConnectionManager
             get
             {
                 int networkId = 0;
-                int authentication = INVALID_NETWORK;
                 if ((m_selectedNetwork != null) && (m_networkMap.TryGetValue(m_selectedNetwork, out networkId)))
                 {
                     return GetAuthentication(networkId);
                 }
                 else
-                    return authentication;                
+                    return INVALID_NETWORK;
             }
         }
 
@@ -307,13 +306,12 @@ namespace ConnectionManager
             get
             {
                 int networkId = 0;
-                int encryption = INVALID_NETWORK;
                 if ((m_selectedNetwork != null) && (m_networkMap.TryGetValue(m_selectedNetwork, out networkId)))
                 {
                     return GetEncryption(networkId);
                 }
                 else
-                    return encryption;
+                    return INVALID_NETWORK;
             }
         }
 
@@ -322,13 +320,12 @@ namespace ConnectionManager
             get
             {
                 int networkId = 0;
-                int infraMode = INVALID_NETWORK;
                 if ((m_selectedNetwork != null) && (m_networkMap.TryGetValue(m_selectedNetwork, out networkId)))
                 {
                     return GetInfrastructureMode(networkId);
                 }
                 else
-                    return infraMode;
+                    return INVALID_NETWORK;
             }
         }
 
@@ -658,7 +655,7 @@ namespace ConnectionManager
                 bool enabled = WZC.IsEnabled();
                 bool wzcEnabled = m_initialized ? enabled : false;
                 FileLog.WriteLine("IsEnabled: WZC = " + (wzcEnabled ? "enabled" : "disabled") );
-                return m_initialized ? enabled : false;
+                return wzcEnabled;
 
             }
         }

@@ -116,7 +116,7 @@ namespace ExtNETCF
                         x = (int)(this.Width - size.Width) / 2;
                         break;
                     case ContentAlignment.TopRight:
-                        x = (int)(this.Width);
+                        x = this.Width;
                         break;
                     default:
                         x = 0;

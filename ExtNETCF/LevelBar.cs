@@ -35,7 +35,7 @@ namespace ExtNETCF
 		protected override void OnPaintBackground (System.Windows.Forms.PaintEventArgs e) 
 		{
 			SolidBrush _barBrush = new SolidBrush(m_barColor);
-			float _progress = (float) (m_value-m_min) / (float) (m_max-m_min);
+			float _progress = (float) (m_value-m_min) / (m_max-m_min);
 			Rectangle _rect = this.ClientRectangle;
 
 			if (m_bmpOffscreen == null || m_bmpOffscreen.Size != this.ClientSize) 

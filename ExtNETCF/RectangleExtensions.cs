@@ -6,7 +6,7 @@ namespace ExtNETCF
     {
         public static Rectangle ToRectangle(this Win32.RECT rectangle)
         {
-            return Rectangle.FromLTRB((int)rectangle.left, (int)rectangle.top, (int)rectangle.right, (int)rectangle.bottom);
+            return Rectangle.FromLTRB(rectangle.left, rectangle.top, rectangle.right, rectangle.bottom);
         }
 
         public static System.Drawing.RectangleF ToRectangleF(this Win32.RECT rectangle)

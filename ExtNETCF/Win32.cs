@@ -334,7 +334,7 @@ namespace ExtNETCF
         {
             uint l2u = (uint)lParam;
 
-            return new Point((int)(l2u & (uint)0xffff), (int)((l2u & 0xffff0000) >> 16));
+            return new Point((int)(l2u & 0xffff), (int)((l2u & 0xffff0000) >> 16));
         }
         #endregion
 
