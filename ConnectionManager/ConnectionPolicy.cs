@@ -272,7 +272,7 @@ namespace ConnectionManager
                 }
              }
             networksL.Sort(delegate(Wifi_ConnectionManager.Wifi_Info a, Wifi_ConnectionManager.Wifi_Info b)
-            { return a.Rsid.CompareTo(b.Rsid); });
+            { return a.Rssi.CompareTo(b.Rssi); });
              
 
             foreach (Wifi_ConnectionManager.Wifi_Info netinfo in networksL)
@@ -306,7 +306,7 @@ namespace ConnectionManager
                             FileLog.WriteLine("Checking " + netinfo.Ssid);
                             if (lastssid != null)
                             {
-                                if ((netinfo.Ssid.CompareTo(lastssid) == 0) && (netinfo.Rsid > Wifi_SignalLevels.wifis_VeryLow))
+                                if ((netinfo.Ssid.CompareTo(lastssid) == 0) && (netinfo.Rssi > Wifi_SignalLevels.wifis_VeryLow))
                                 { 
                                     FileLog.WriteLine(string.Format("Choosed last visited {0}", netinfo.Ssid));
                                     strongerw = netinfo;

@@ -29,7 +29,7 @@ namespace ConnectionManager
         private DataSharingController m_dataSharingController;
         private VectorChartSharingController m_vectorChartSharingController;
         
-        private DataSharingManager m_servManager;
+        private DataSharingManager m_dataSharingManager;
 
 
         protected override void Dispose(bool disposing)
@@ -239,14 +239,14 @@ namespace ConnectionManager
 
         public void Update(Model model)
         {
-            ShowConfiguration(m_servManager.GetDataSharingConfig());
+            ShowConfiguration(m_dataSharingManager.GetDataSharingConfig());
         }
 
         public void Initialize(Model model)
         {
             if (model is DataSharingManager)
             {
-                m_servManager = model as DataSharingManager;
+                m_dataSharingManager = model as DataSharingManager;
             }
         }
         #endregion
@@ -267,8 +267,8 @@ namespace ConnectionManager
         
         private void ckBxChartSharingVector_CheckStateChanged(object sender, EventArgs e)
         {
-            Configuration.DataSharingConfig DataSharingConfig = GetDataSharingConfig(); ;
-            m_dataSharingController.SetChartSharingVectorConfig(DataSharingConfig.m_vector);
+            Configuration.DataSharingConfig dataSharingConfig = GetDataSharingConfig();
+            m_dataSharingController.SetChartSharingVectorConfig(dataSharingConfig.m_vector);
             if (ckBxChartSharingVector.Checked)
             {
                 m_vectorChartSharingController.ShowForm();

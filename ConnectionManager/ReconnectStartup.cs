@@ -7,10 +7,10 @@ namespace ConnectionManager
         SearchManager m_sm;
         ConnectionPolicy m_cp;
         System.Windows.Forms.Timer m_timer = new System.Windows.Forms.Timer();
-        public ReconnectStartup(SearchManager sm, ConnectionPolicy m_pm)
+        public ReconnectStartup(SearchManager sm, ConnectionPolicy cp)
         {
             m_sm = sm;
-            m_cp = m_pm;
+            m_cp = cp;
             m_timer.Interval = 500;
             m_timer.Enabled = false;
             m_timer.Tick += new EventHandler(Timer_Tick);

@@ -28,9 +28,9 @@ namespace ConnectionManager
                 RegistryKey key = Registry.LocalMachine.OpenSubKey(GetIdentKey(), true);
                 string hostName = key.GetValue("Name").ToString();
                 key.Close();
-                string a = ConfigurationManager.Configuration(ConfType.Master).m_SMB.m_hostName;
-                string b = ConfigurationManager.Configuration(ConfType.Slave).m_SMB.m_hostName;
-                m_firstConfiguration = (hostName.CompareTo(a) == 0) || (hostName.CompareTo(b) == 0);
+                string masterHostName = ConfigurationManager.Configuration(ConfType.Master).m_SMB.m_hostName;
+                string slaveHostName = ConfigurationManager.Configuration(ConfType.Slave).m_SMB.m_hostName;
+                m_firstConfiguration = (hostName.CompareTo(masterHostName) == 0) || (hostName.CompareTo(slaveHostName) == 0);
                 m_firstConfiguration = !m_firstConfiguration;
             }
             catch(System.Exception)

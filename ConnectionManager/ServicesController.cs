@@ -31,7 +31,7 @@ namespace ConnectionManager
         }
         internal bool Validate(Configuration.ChartSharingConfig config)
         {
-            bool foo = true;
+            bool valid = true;
             ConnManError message = ConnManError.cme_InvalidPort;
             try
             {
@@ -42,14 +42,14 @@ namespace ConnectionManager
             catch (System.FormatException)
             {
                 GetErrorManager().Error = message;
-                foo = false;
+                valid = false;
             }
             catch (System.OverflowException)
             {
                 GetErrorManager().Error = message;
-                foo = false;
+                valid = false;
             }
-            return foo;
+            return valid;
         }
         internal void ConfigureChartSharing(ConfType ct)
         {

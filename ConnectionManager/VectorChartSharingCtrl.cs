@@ -112,9 +112,9 @@ namespace ConnectionManager {
                     List<string> list = m_vectorChartSharingManager.GetList();
                     ListViewItem listViewItem;
 
-                    foreach (string event_type in list) {
+                    foreach (string line in list) {
                         listViewItem = new ListViewItem();
-                        listViewItem.SubItems.Add(event_type);
+                        listViewItem.SubItems.Add(line);
                         this.ListMain_Lv.Items.Add(listViewItem);
                     }
                     this.Invalidate();

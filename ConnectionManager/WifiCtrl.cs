@@ -589,7 +589,7 @@ namespace ConnectionManager {
 			btnWifiCancel = ButtonStrip.Add(StringManager.Translate(Configuration.Default.ButtonCaptions.Cancel), 
 				new EventHandler(btnWifiCancel_Click));
 			btnWifiEnable = ButtonStrip.Add(StringManager.Translate("WIFI® ON"), 
-				new EventHandler(btnWifiDisconnect_Click));
+				new EventHandler(btnWifiEnable_Click));
 			WiFiConfig_TbKey.PasswordChar = '*';
 
 
@@ -792,7 +792,7 @@ namespace ConnectionManager {
 			SwitchToPanel(WiFiMain);
 		}
 
-		private void btnWifiDisconnect_Click(object sender, EventArgs e)
+		private void btnWifiEnable_Click(object sender, EventArgs e)
 		{
 			if (m_wiFiConnMngr.IsEnabled)
 			{
@@ -969,7 +969,7 @@ namespace ConnectionManager {
 			Wifi_SignalLevels curSignalLevel = Wifi_SignalLevels.wifis_NoSignal;
 			if (WiFiMain_Lv.SelectedIndices.Count > 0)
 			{
-				curSignalLevel = m_wiFiConnMngr.RSSID;
+				curSignalLevel = m_wiFiConnMngr.RSSI;
 				levelBar.Text = StringManager.Translate(curSignalLevel.ToString());
 				levelBar.Value = (int)curSignalLevel;
 				SignalLabel.Text = StringManager.Translate("Signal for:") + m_wiFiConnMngr.SelectedNetworkSSID;
@@ -1018,10 +1018,10 @@ namespace ConnectionManager {
 			WiFiMain_Lv.Items.Clear();
 			if( false == m_wiFiConnMngr.DisableForced)
 			{
-				foreach (Wifi_ConnectionManager.Wifi_Info ssid in list)
+				foreach (Wifi_ConnectionManager.Wifi_Info network in list)
 				{
 					ListViewItem item = new ListViewItem();
-					item.SubItems.Add(ssid.Ssid);
+					item.SubItems.Add(network.Ssid);
 					WiFiMain_Lv.Items.Add(item);
 				}
 			int i;

@@ -13,10 +13,10 @@ namespace ConnectionManager {
         /// Standard constructor
         /// </summary>
         /// <param name="cm">Reference to Wi-Fi manager.</param>
-        /// <param name="m_pm">Connection policy manager.</param>
-        public WifiStartup( Wifi_ConnectionManager cm, ConnectionPolicy m_pm ) {
+        /// <param name="cp">Connection policy manager.</param>
+        public WifiStartup( Wifi_ConnectionManager cm, ConnectionPolicy cp ) {
             m_cm = cm;
-            m_cp = m_pm;
+            m_cp = cp;
             m_cm.Register( this );
             m_disableTimeout.Interval = Configuration.Default.AutoReconnectTimer;
             m_disableTimeout.Enabled = false;

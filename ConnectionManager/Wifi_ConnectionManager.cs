@@ -67,19 +67,19 @@ namespace ConnectionManager
         {
             private int m_idx;
             private string m_ssid;
-            private Wifi_SignalLevels m_rsid;
+            private Wifi_SignalLevels m_rssi;
             private int m_authentication;
             private int m_encryption;
             private int m_infrastructureMode;
 
-            internal Wifi_Info(string ssid, Wifi_SignalLevels rsid, int authentication, int encryption, int infrastructureMode, int idx)
+            internal Wifi_Info(string ssid, Wifi_SignalLevels rssi, int authentication, int encryption, int infrastructureMode, int idx)
             {
-                m_rsid = rsid;
+                m_rssi = rssi;
                 m_ssid = ssid;
                 m_authentication = authentication;
                 m_encryption = encryption;
                 m_infrastructureMode = infrastructureMode;
-                m_rsid = rsid;
+                m_rssi = rssi;
                 m_idx = idx;
             }
 
@@ -88,9 +88,9 @@ namespace ConnectionManager
                 get { return m_ssid; }
             }
 
-            internal Wifi_SignalLevels Rsid
+            internal Wifi_SignalLevels Rssi
             {
-                get { return m_rsid; }
+                get { return m_rssi; }
             }
 
             internal int Authentication
@@ -115,7 +115,7 @@ namespace ConnectionManager
 
             internal Wifi_Info strongerSignal(Wifi_Info choosed)
             {
-                if ((choosed == null) || ( choosed.Rsid < m_rsid))
+                if ((choosed == null) || ( choosed.Rssi < m_rssi))
                     return this;
                 else
                     return choosed;
@@ -127,7 +127,7 @@ namespace ConnectionManager
                 {
                     Wifi_Info wix = (Wifi_Info)x;
                     Wifi_Info wiy = (Wifi_Info)y;
-                    int relLevel = wiy.Rsid.CompareTo(wix.Rsid);
+                    int relLevel = wiy.Rssi.CompareTo(wix.Rssi);
                     
                     if (0 == relLevel)
                         return wix.Ssid.CompareTo(wiy.Ssid);
@@ -273,7 +273,7 @@ namespace ConnectionManager
             }
         }
 
-        internal Wifi_SignalLevels RSSID
+        internal Wifi_SignalLevels RSSI
         {
             get
             {
@@ -396,7 +396,7 @@ namespace ConnectionManager
         {
             if (m_adHocDefaultInfo.Index == idx)
             {
-                return m_adHocDefaultInfo.Rsid;
+                return m_adHocDefaultInfo.Rssi;
             }
             else
             {

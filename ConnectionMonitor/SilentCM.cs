@@ -75,9 +75,9 @@ namespace ConnectionMonitor {
         public void Update( Model model ) {
 
             if( model is ConnectionPolicy ) {
-                ConnectionPolicy cm = ( ConnectionPolicy )model;
-                FileLog.WriteLine( "Connection policy notifies status: " + cm.Status.ToString() );
-                if( cm.Status == ConnectionPolicy.ConnectionStatus.Connected ) {
+                ConnectionPolicy cp = ( ConnectionPolicy )model;
+                FileLog.WriteLine( "Connection policy notifies status: " + cp.Status.ToString() );
+                if( cp.Status == ConnectionPolicy.ConnectionStatus.Connected ) {
                     FileLog.WriteLine( "Closing CM in silent mode" );
                 }
             }

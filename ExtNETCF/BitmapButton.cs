@@ -132,12 +132,12 @@ namespace ExtNETCF
 		}
 
 
-        private Brush GetBackBrush(State m_state)
+        private Brush GetBackBrush(State state)
         {
              Brush brush;
             if (this.Enabled)
             {
-                switch (m_state)
+                switch (state)
                 {
                     case State.Pressed:
                         brush = new SolidBrush(this.Parent.BackColor);
@@ -171,10 +171,10 @@ namespace ExtNETCF
             return brush;
         }
 
-        private Image GetImage(State m_state)
+        private Image GetImage(State state)
         {
             Image image = null;
-            switch (m_state)
+            switch (state)
             {
                 case State.Pressed:
                     image = m_image_pressed;
