@@ -71,12 +71,6 @@ namespace ConnectionManager
             KeyIndexList.Add(new ComboBoxItem("3", 3));
             KeyIndexList.Add(new ComboBoxItem("4", 4));
 
-            KeyIndexList = new List<ComboBoxItem>();
-            KeyIndexList.Add(new ComboBoxItem("1", 1));
-            KeyIndexList.Add(new ComboBoxItem("2", 2));
-            KeyIndexList.Add(new ComboBoxItem("3", 3));
-            KeyIndexList.Add(new ComboBoxItem("4", 4));
-
             // Assigning EAP types
             EAPList = new List<ComboBoxItem>();
             EAPList.Add(new ComboBoxItem("TLS", 1));
