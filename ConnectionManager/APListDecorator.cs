@@ -152,7 +152,7 @@ namespace ConnectionManager
             SizeF textSize = e.Graphics.MeasureString(stringToPrint, m_listView.Font);
             int top = e.ClipRectangle.Top + (int)((e.ClipRectangle.Height - textSize.Height) / 2);
             
-            e.Graphics.DrawString(Item.SubItems[SsidColumn].Text,
+            e.Graphics.DrawString(stringToPrint,
                 m_listView.Font,
                 new System.Drawing.SolidBrush(m_listView.ForeColor),
                 left, top);
