@@ -139,6 +139,7 @@ namespace ConnectionManager
                 Color transparentColor = Color.Black;
                 imageAttr.SetColorKey(transparentColor, transparentColor);                
                 g.DrawImage(image, rectangle, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, imageAttr);
+                imageAttr.Dispose();
             }
         }
         #endregion
@@ -152,10 +153,12 @@ namespace ConnectionManager
             SizeF textSize = e.Graphics.MeasureString(stringToPrint, m_listView.Font);
             int top = e.ClipRectangle.Top + (int)((e.ClipRectangle.Height - textSize.Height) / 2);
             
+            System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(m_listView.ForeColor);
             e.Graphics.DrawString(stringToPrint,
                 m_listView.Font,
-                new System.Drawing.SolidBrush(m_listView.ForeColor),
+                brush,
                 left, top);
+            brush.Dispose();
         }
 
                 

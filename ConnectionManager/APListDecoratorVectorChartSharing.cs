@@ -44,13 +44,17 @@ namespace ConnectionManager
                 System.Drawing.Imaging.ImageAttributes imageAttr = new System.Drawing.Imaging.ImageAttributes();
                 imageAttr.SetColorKey(Color.Black, Color.Black);
                 e.Graphics.DrawImage(background, e.ClipRectangle, 0, 0, background.Width, background.Height, GraphicsUnit.Pixel, imageAttr);
+                imageAttr.Dispose();
             }
 
             string text = item.SubItems[TextColumn].Text;
             SizeF textSize = e.Graphics.MeasureString(text, m_listView.Font);
             int left = e.ClipRectangle.Left + m_listView.Columns[0].Width;
             int top = e.ClipRectangle.Top + (int)((e.ClipRectangle.Height - textSize.Height) / 2);
-            e.Graphics.DrawString(text, m_listView.Font, new SolidBrush(m_listView.ForeColor), left, top);
+            using (SolidBrush brush = new SolidBrush(m_listView.ForeColor))
+            {
+                e.Graphics.DrawString(text, m_listView.Font, brush, left, top);
+            }
             return true;
         }
         #endregion

@@ -104,7 +104,7 @@ namespace ConnectionManager {
             try {
                 if( regKey.GetValueKind( key ) == RegistryValueKind.MultiString ) {
                     string[] s = ( string[] )value;
-                    return s[ 0 ];
+                    return ( s.Length > 0 ) ? s[ 0 ] : def;
                 }
                 else {
                     return value.ToString();
@@ -141,8 +141,10 @@ namespace ConnectionManager {
                                                  NDISPInvokes.IOCTL_NDIS_REBIND_ADAPTER,
                                                  devNameBytes,
                                                  devNameBytes.Length, null, 0, ref dwBytesReturned, IntPtr.Zero ) ) {
+                uint error = NDISUIOPInvokes.GetLastError();
+                ConnectionManager.IO.FileSupport.CloseHandle( hNds );
                 throw new Exception( string.Format( " DeviceIoControl( IOCTL_NDIS_REBIND_ADAPTER ): Error ({0})",
-                                                   NDISUIOPInvokes.GetLastError() ) );
+                                                   error ) );
             }
             ConnectionManager.IO.FileSupport.CloseHandle( hNds );
         }

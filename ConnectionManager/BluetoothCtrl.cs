@@ -157,7 +157,8 @@ namespace ConnectionManager {
                     //disable parent window (ConnectionManager)
                     EnableWindow(mWinHandle, false);
                 }
-            } catch (System.ComponentModel.Win32Exception) {
+            } catch (System.ComponentModel.Win32Exception ex) {
+                FileLog.WriteLine(ex.ToString());
             } catch (Exception) {
             }
         }

@@ -351,11 +351,11 @@ namespace ConnectionManager
         {
             try
             {
+                m_pman.UpdateInfo(m_currentAuthInfo);
                 RegistryKey rkey = Registry.LocalMachine.OpenSubKey("\\SOFTWARE\\Microsoft\\WZCSVC\\Parameters\\Interfaces\\UFMP1");
-                int controlflag = Convert.ToInt32(rkey.GetValue("ControlFlags", "").ToString());
+                int controlflag = Convert.ToInt32(rkey.GetValue("ControlFlags", 0).ToString());
                 rkey.Flush();
                 rkey.Close();
-                m_pman.UpdateInfo(m_currentAuthInfo);
             }
             catch (System.Exception)
             {

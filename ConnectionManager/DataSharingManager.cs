@@ -26,7 +26,7 @@ namespace ConnectionManager
 
 
                 rkey = Registry.LocalMachine.OpenSubKey(this.GetRegistryKeyP2NConfig());
-                m_firstConfiguration = rkey.ValueCount == 0;
+                m_firstConfiguration = m_firstConfiguration || rkey.ValueCount == 0;
                 rkey.Flush();
                 rkey.Close();
             }

@@ -100,6 +100,7 @@ namespace ConnectionManager {
             if( deviceName == "" ) {
                 StreamReader platformCfgReader = new StreamReader( @"\System\Configuration\platform.cfg" );
                 string someLine = platformCfgReader.ReadLine();
+                platformCfgReader.Close();
                 platformCfgReader = null;
 
                 string[] parts = someLine.Split( new Char[] { ',' } );

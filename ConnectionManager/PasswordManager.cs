@@ -65,6 +65,7 @@ namespace ConnectionManager
                 {
                     RegistryKey subkey = registryroot.OpenSubKey(ssid);
                     AuthInfo ai = this.RegistryAuthInfo(subkey);
+                    subkey.Close();
                     ai.ssid = ssid;
                     m_passwordMap.Add(ssid, ai);
                 }
@@ -102,6 +103,7 @@ namespace ConnectionManager
                 if (ai.pwd == null
                     || ai.pwd.CompareTo(pwd) != 0
                     || ai.encryption != encryption
+                    || ai.adhoc != adhoc
                     || ai.authentication != authentication)
                 {
                     ai.pwd = pwd;
@@ -193,6 +195,7 @@ namespace ConnectionManager
             if (rai.pwd == null
                 || rai.pwd.CompareTo(ai.pwd) != 0
                 || rai.encryption != ai.encryption
+                || rai.adhoc != ai.adhoc
                 || rai.authentication != ai.authentication)
             {
                 if (ai.pwd != null)

@@ -58,6 +58,8 @@ namespace ConnectionManager {
         internal void SetChartSharingEnabled( bool p ) {
             Microsoft.Win32.RegistryKey subKey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey( GetCSRegistryKey() );
             subKey.SetValue( "Enabled", p, Microsoft.Win32.RegistryValueKind.DWord );
+            subKey.Flush();
+            subKey.Close();
 
             Notify();
         }
@@ -113,6 +115,7 @@ namespace ConnectionManager {
             Microsoft.Win32.RegistryKey subKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey( GetRadarRegistryKey() );
             if( subKey != null ) {
                 ip = subKey.GetValue( "IP", ip ).ToString();
+                subKey.Close();
             }
             return ip;
         }

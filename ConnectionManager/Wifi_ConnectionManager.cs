@@ -185,16 +185,16 @@ namespace ConnectionManager
 
         private void NotifyListners(WZC_Event wZC_Event)
         {
-            try
+            foreach (IEventListener listner in m_eventListners)
             {
-                foreach (IEventListener listner in m_eventListners)
+                try
                 {
                     listner.OnConnectionEvent(wZC_Event);
                 }
-            }
-            catch (Exception e)
-            {
-                e.ToString();
+                catch (Exception e)
+                {
+                    FileLog.WriteLine(e.ToString());
+                }
             }
         }
 

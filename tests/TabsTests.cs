@@ -64,8 +64,11 @@ namespace Tests
                 Assert.Equal("255.255.0.0", Registry.LocalMachine.OpenSubKey(Tcpip).GetValue("SubnetMask"));
 
                 Text(ethernet, "textLocal", "10.100.1.9");
+                // an unset DNS, stored as a list with no entry, reads as the default
+                Registry.LocalMachine.OpenSubKey(Tcpip, true).SetValue("DNS", new string[0], RegistryValueKind.MultiString);
                 RunningProgram.Click(strip, "CANCEL");
                 Assert.Equal("10.100.1.7", Text(ethernet, "textLocal"));
+                Assert.Equal(Configuration.Default.DNS, Text(ethernet, "textDNS"));
             }
         }
 

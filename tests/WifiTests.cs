@@ -89,6 +89,8 @@ namespace Tests
         public void ConnectingWithTheRightKeyGivesTheNetworksAddressAndStoresTheCredentials()
         {
             DeviceStandIn.Reset();
+            // the adapter's ControlFlags are not needed to store the credentials
+            Registry.LocalMachine.OpenSubKey(@"\SOFTWARE\Microsoft\WZCSVC\Parameters\Interfaces\UFMP1", true).DeleteValue("ControlFlags");
             using (RunningProgram program = new RunningProgram())
             {
                 Connect(program, "yachtclub", "seabreeze99");
@@ -99,6 +101,11 @@ namespace Tests
                 Assert.DoesNotContain("seabreeze99", (string)Registry.LocalMachine.OpenSubKey(ConnectionInfo + @"\yachtclub").GetValue("Pwd"));
                 Assert.Equal("seabreeze99", new PasswordManager().GetAuthInfo("yachtclub").pwd);
                 Assert.Equal("yachtclub", Registry.LocalMachine.OpenSubKey(ConnectionInfo).GetValue("LastVisited"));
+
+                // the same network and key, now ad hoc: the mode is stored too
+                PasswordManager.AuthInfo stored = new PasswordManager().GetAuthInfo("yachtclub");
+                new PasswordManager().UpdateInfo("yachtclub", true, stored.authentication, stored.encryption, "seabreeze99");
+                Assert.True(new PasswordManager().GetAuthInfo("yachtclub").adhoc);
             }
         }
 
