@@ -52,6 +52,9 @@ namespace ExtNETCF
 				{
 					components.Dispose();
 				}
+				if (m_bmpOffscreen != null)
+					m_bmpOffscreen.Dispose();
+				m_disabledTextBrush.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -93,10 +96,12 @@ namespace ExtNETCF
                 Color c = this.GetTrasparentColor();
                 att.SetColorKey(c, c);
                 gOffscreen.DrawImage(img, r, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel, att);
+                att.Dispose();
             }
 
             // blit offscreen buffer into visible
             e.Graphics.DrawImage(m_bmpOffscreen, 0, 0);
+            gOffscreen.Dispose();
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -116,13 +121,15 @@ namespace ExtNETCF
                         x = (int)(this.Width - size.Width) / 2;
                         break;
                     case ContentAlignment.TopRight:
-                        x = this.Width;
+                        x = (int)(this.Width - size.Width);
                         break;
                     default:
                         x = 0;
                         break;
                 }
                 e.Graphics.DrawString(strText, this.Font, brush, x, y);
+                if (brush != m_disabledTextBrush)
+                    brush.Dispose();
             }
         }
 

@@ -146,6 +146,7 @@ namespace ExtNETCF
                     }
  
                 }
+                imgAttrBack.Dispose();
             }
            
         }

@@ -103,6 +103,7 @@ namespace ExtNETCF
                 ImageAttributes att = new ImageAttributes();
                 att.SetColorKey(m_trasparentColor, m_trasparentColor);
                 g.DrawImage(image, r, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, att);
+                att.Dispose();
             }
             else
             {

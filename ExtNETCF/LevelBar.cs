@@ -52,10 +52,13 @@ namespace ExtNETCF
                 Rectangle r = new Rectangle(0, 0, (int)(_rect.Width * _progress), _rect.Height);
 				ImageAttributes att = new ImageAttributes();
 				gOffscreen.DrawImage(img, r, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel, att);
+				att.Dispose();
 				SizeF size = gOffscreen.MeasureString(Text, Font);
 				int y = (int) (_rect.Height - size.Height) / 2;
 				int x = (int)(_rect.Width-size.Width) / 2;
-				gOffscreen.DrawString(Text, Font, new SolidBrush(ForeColor), x>0?x:0, y>0?y:0);
+				SolidBrush textBrush = new SolidBrush(ForeColor);
+				gOffscreen.DrawString(Text, Font, textBrush, x>0?x:0, y>0?y:0);
+				textBrush.Dispose();
 			}
 			else
 			{
@@ -66,6 +69,7 @@ namespace ExtNETCF
 				Draw3DBorder(gOffscreen);
 			}
 			e.Graphics.DrawImage(m_bmpOffscreen, 0, 0);
+			gOffscreen.Dispose();
 			_barBrush.Dispose();
 		}
 
@@ -112,6 +116,8 @@ namespace ExtNETCF
 				this.ClientRectangle.Top, 
 				this.ClientRectangle.Right-1 - _lineOff, 
 				this.ClientRectangle.Bottom-1);
+			penLeft.Dispose();
+			penRight.Dispose();
 		}
 
 		public float LowLimit

@@ -40,6 +40,7 @@ namespace ExtNETCF
 				ImageAttributes att = new ImageAttributes();
 				att.SetColorKey(m_trasparent, m_trasparent);
 				e.Graphics.DrawImage(m_image, dstRect, 0, 0, m_image.Width, m_image.Height,GraphicsUnit.Pixel, att);
+				att.Dispose();
 			}
 			else
 				base.OnPaintBackground (e);

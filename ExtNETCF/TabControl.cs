@@ -87,6 +87,7 @@ namespace ExtNETCF
                     e.Graphics.DrawLine(pen, _width, _height, left, _height);
                     e.Graphics.DrawLine(pen, left, _height, left, top);
                 }
+                pen.Dispose();
             }
         }
 
@@ -174,8 +175,8 @@ namespace ExtNETCF
           
                 Graphics grapich = m_button.CreateGraphics();
                 SizeF sf = grapich.MeasureString(m_button.Text, m_button.Font);
-                m_button.Width = Math.Max(m_button.ImageNormal.Width, (int)sf.Width);
-                m_button.Height = Math.Max(m_button.ImageNormal.Height, (int)sf.Height);               
+                m_button.Width = Math.Max(m_button.ImageNormal != null ? m_button.ImageNormal.Width : 0, (int)sf.Width);
+                m_button.Height = Math.Max(m_button.ImageNormal != null ? m_button.ImageNormal.Height : 0, (int)sf.Height);               
                 m_button.Click += owner.Button_Click;      
                 // calculate area offset
                 m_selectedOffset = owner.BorderSize/2;

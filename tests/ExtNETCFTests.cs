@@ -133,6 +133,31 @@ namespace Tests
                 control.DrawToBitmap(painted, new Rectangle(0, 0, 200, 30));
                 Assert.Equal(Color.Lime.ToArgb(), painted.GetPixel(150, 15).ToArgb());
             }
+
+            // text aligned right ends at the right edge, inside the button
+            Bitmap text = new Bitmap(200, 30);
+            button.ImageNormal = null;
+            button.BackColor = Color.Black;
+            button.ForeColor = Color.White;
+            button.Text = "WWW";
+            button.TextAlign = ContentAlignment.TopRight;
+            button.DrawToBitmap(text, new Rectangle(0, 0, 200, 30));
+            bool drawn = false;
+            for (int x = 100; x < 200; x++)
+            {
+                drawn |= text.GetPixel(x, 15).R > 128;
+            }
+            Assert.True(drawn);
+        }
+
+        [Fact]
+        public void ATabWithoutImagesIsAsLargeAsItsCaption()
+        {
+            ExtNETCF.TabControl tabs = new ExtNETCF.TabControl();
+            tabs.Size = new Size(400, 300);
+            Panel page = new Panel();
+            tabs.AddTab("Wi-Fi", page);
+            Assert.True(page.Top > 2 * tabs.BorderSize);
         }
 
         [Fact]
