@@ -19,8 +19,8 @@ namespace ConnectionMonitor {
                 sCm.Visible = false;
                 Application.Run( sCm );
             }
-            catch( Exception ) {
-
+            catch( Exception e ) {
+                FileLog.WriteLine( e.ToString() );
             }
         }
     }
