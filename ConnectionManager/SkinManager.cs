@@ -18,7 +18,8 @@ namespace ConnectionManager
                 try
                 {
                     string file = dir + "\\" + m_imageFiles[(int)i];
-                    Image image = new Bitmap(stream = System.IO.File.OpenRead(file));
+                    stream = System.IO.File.OpenRead(file);
+                    Image image = new Bitmap(stream);
                     m_imageMap.Add(i, image);
                 }
                 catch (System.Exception)

@@ -175,8 +175,9 @@ namespace ExtNETCF
           
                 Graphics grapich = m_button.CreateGraphics();
                 SizeF sf = grapich.MeasureString(m_button.Text, m_button.Font);
-                m_button.Width = Math.Max(m_button.ImageNormal != null ? m_button.ImageNormal.Width : 0, (int)sf.Width);
-                m_button.Height = Math.Max(m_button.ImageNormal != null ? m_button.ImageNormal.Height : 0, (int)sf.Height);               
+                Size image = (m_button.ImageNormal != null) ? m_button.ImageNormal.Size : Size.Empty;
+                m_button.Width = Math.Max(image.Width, (int)sf.Width);
+                m_button.Height = Math.Max(image.Height, (int)sf.Height);               
                 m_button.Click += owner.Button_Click;      
                 // calculate area offset
                 m_selectedOffset = owner.BorderSize/2;
